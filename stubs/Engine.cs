@@ -103,7 +103,7 @@ namespace UnityEngine
 			// By index, so that what a Start instantiates is started in this frame too.
 			for (int i = 0; i < objects.Count; i++)
 			{
-				foreach (MonoBehaviour behaviour in Behaviours(objects[i]))
+				foreach (MonoBehaviour behaviour in Behaviours(new[] { objects[i] }))
 				{
 					if (started.Add(behaviour))
 					{
@@ -113,14 +113,14 @@ namespace UnityEngine
 			}
 			if (mouseWasOn != null && mouseWasOn != mouseOn)
 			{
-				Send(mouseWasOn, "OnMouseExit");
+				Send(new[] { mouseWasOn }, "OnMouseExit");
 			}
 			mouseWasOn = mouseOn;
 			if (mouseOn != null)
 			{
-				Send(mouseOn, "OnMouseOver");
+				Send(new[] { mouseOn }, "OnMouseOver");
 			}
-			Send(objects.ToArray(), "Update");
+			Send(objects, "Update");
 			foreach (var entry in waiting.ToArray())
 			{
 				if (entry.resumeAt <= time)
@@ -130,7 +130,7 @@ namespace UnityEngine
 				}
 			}
 			drawn.Clear();
-			Send(objects.ToArray(), "OnGUI");
+			Send(objects, "OnGUI");
 			clickedCaption = null;
 			leftButtonDown = false;
 			if (requestedLevel >= 0)
@@ -140,7 +140,10 @@ namespace UnityEngine
 			}
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours(params GameObject[] owners)
+		/// <summary>
+		/// A snapshot, so that what the calls instantiate waits for the next frame.
+		/// </summary>
+		static MonoBehaviour[] Behaviours(IEnumerable<GameObject> owners)
 		{
 			return owners.SelectMany(owner => owner.components).OfType<MonoBehaviour>().ToArray();
 		}
@@ -148,7 +151,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Calls the method of that name on each started behaviour of the owners that has one.
 		/// </summary>
-		static void Send(GameObject[] owners, string method)
+		static void Send(IEnumerable<GameObject> owners, string method)
 		{
 			foreach (MonoBehaviour behaviour in Behaviours(owners))
 			{
@@ -157,11 +160,6 @@ namespace UnityEngine
 					Call(behaviour, method);
 				}
 			}
-		}
-
-		static void Send(GameObject owner, string method)
-		{
-			Send(new[] { owner }, method);
 		}
 
 		/// <summary>

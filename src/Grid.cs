@@ -338,7 +338,7 @@ public class Grid : MonoBehaviour
 		}
 		if (carrierDirection == 1)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f + 10f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesAI[carrierX + carrierZ * 10].ship = 2;
 			tilesAI[carrierX + carrierZ * 10 + 1].ship = 2;
 			tilesAI[carrierX + carrierZ * 10 + 2].ship = 2;
@@ -347,7 +347,7 @@ public class Grid : MonoBehaviour
 		}
 		else if (carrierDirection == 0)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f + 10f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesAI[carrierX + carrierZ * 10].ship = 2;
 			tilesAI[carrierX + (carrierZ + 1) * 10].ship = 2;
 			tilesAI[carrierX + (carrierZ + 2) * 10].ship = 2;

@@ -60,6 +60,10 @@ public class JobTests
 		}
 		Assert.Equal(500f, Grid.PlayerCruiser.transform.position.y);
 		Assert.Equal(500f, Grid.PlayerCarrier.transform.position.y);
+		// Your carrier stands off its board's first square as the enemy's does off theirs.
+		int[] yours = ShipSquares(Grid.tilesAI, 2);
+		GameObject yourCarrier = Engine.objects.Single(o => o.name == "Carrier(Clone)" && o != Grid.PlayerCarrier);
+		Assert.Equal(Grid.tilesAI[0].transform.position.x + yours[0] % 10 * 0.75f + (yours[1] - yours[0] == 1 ? 2.1f : 0.7f), yourCarrier.transform.position.x, 3);
 		Assert.Equal(new[] { "Eenemy ships left: 2", "Friendly ships left: 2" }, Engine.drawn);
 	}
 

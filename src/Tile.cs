@@ -37,7 +37,11 @@ public class Tile : MonoBehaviour
 			{
 				Bomb();
 				yield return new WaitForSeconds(1f);
-				Grid.AImove();
+				// No reply once the player's bomb has ended the game.
+				if (Grid.state == "inGame")
+				{
+					Grid.AImove();
+				}
 			}
 		}
 	}

@@ -123,11 +123,16 @@ public class JobTests
 	public void SinkingBothEnemyShipsWinsRevealsTheFleetAndRestartGivesAFreshGame()
 	{
 		NewGame();
-		foreach (int square in ShipSquares(Grid.tilesPlayer, 1).Concat(ShipSquares(Grid.tilesPlayer, 2)))
+		int[] fleet = ShipSquares(Grid.tilesPlayer, 1).Concat(ShipSquares(Grid.tilesPlayer, 2)).ToArray();
+		foreach (int square in fleet.SkipLast(1))
 		{
 			BombSquare(square);
 		}
+		int computerShots = Grid.tilesAI.Count(tile => tile.state != "idle");
+		BombSquare(fleet.Last());
 		Assert.Equal("gameWon", Grid.state);
+		// The winning bomb gets no reply.
+		Assert.Equal(computerShots, Grid.tilesAI.Count(tile => tile.state != "idle"));
 		Assert.Equal(new[] { "Congratulations, Commander \nYou've defended the free world!", "[Restart]" }, Engine.drawn);
 		Assert.Equal(0f, Grid.PlayerCruiser.transform.position.y);
 		Assert.Equal(1f, Grid.PlayerCarrier.transform.position.y);

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Owns both 10x10 boards and the game state; the statics let Tile reach them without a reference,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// One board square. ship is 0 for water, 1 for cruiser, 2 for carrier; state is "idle",

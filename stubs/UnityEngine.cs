@@ -6,10 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 
-// Named by the scripts' using lines; nothing in them is called.
-namespace Boo.Lang { }
-namespace UnityScript.Lang { }
-
 namespace UnityEngine
 {
 	public class Object

@@ -165,12 +165,12 @@ public class Grid : MonoBehaviour
 				offsetZ += distanceBetweenTiles;
 				offsetX = 0;
 			}
-			Tile playerTile = (Tile)UnityEngine.Object.Instantiate(tilePrefab, new Vector3(base.transform.position.x + offsetX, base.transform.position.y, base.transform.position.z + offsetZ), base.transform.rotation);
+			Tile playerTile = UnityEngine.Object.Instantiate(tilePrefab, new Vector3(base.transform.position.x + offsetX, base.transform.position.y, base.transform.position.z + offsetZ), base.transform.rotation);
 			tilesPlayer[index] = playerTile;
 			playerTile.ID = index;
 			playerTile.AI = false;
 			playerTile.tilesPerRow = tilesPerRow;
-			Tile aiTile = (Tile)UnityEngine.Object.Instantiate(tilePrefab, new Vector3(base.transform.position.x + offsetX + 11f, base.transform.position.y, base.transform.position.z + offsetZ), base.transform.rotation);
+			Tile aiTile = UnityEngine.Object.Instantiate(tilePrefab, new Vector3(base.transform.position.x + offsetX + 11f, base.transform.position.y, base.transform.position.z + offsetZ), base.transform.rotation);
 			tilesAI[index] = aiTile;
 			aiTile.ID = index;
 			aiTile.AI = true;
@@ -196,7 +196,7 @@ public class Grid : MonoBehaviour
 			// X stops at 7 so the three squares x..x+2 stay in one row (7 + 2 = 9).
 			cruiserX = UnityEngine.Random.Range(0, 8);
 			cruiserZ = UnityEngine.Random.Range(0, 10);
-			PlayerCruiser = (GameObject)UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			PlayerCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesPlayer[cruiserX + cruiserZ * 10].ship = 1;
 			tilesPlayer[cruiserX + cruiserZ * 10 + 1].ship = 1;
 			tilesPlayer[cruiserX + cruiserZ * 10 + 2].ship = 1;
@@ -206,7 +206,7 @@ public class Grid : MonoBehaviour
 			cruiserX = UnityEngine.Random.Range(0, 10);
 			// Z starts at 2 because the cruiser extends toward z-1 and z-2.
 			cruiserZ = UnityEngine.Random.Range(2, 10);
-			PlayerCruiser = (GameObject)UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			PlayerCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesPlayer[cruiserX + cruiserZ * 10].ship = 1;
 			tilesPlayer[cruiserX + (cruiserZ - 1) * 10].ship = 1;
 			tilesPlayer[cruiserX + (cruiserZ - 2) * 10].ship = 1;
@@ -252,7 +252,7 @@ public class Grid : MonoBehaviour
 		}
 		if (carrierDirection == 1)
 		{
-			PlayerCarrier = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			PlayerCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesPlayer[carrierX + carrierZ * 10].ship = 2;
 			tilesPlayer[carrierX + carrierZ * 10 + 1].ship = 2;
 			tilesPlayer[carrierX + carrierZ * 10 + 2].ship = 2;
@@ -261,7 +261,7 @@ public class Grid : MonoBehaviour
 		}
 		else if (carrierDirection == 0)
 		{
-			PlayerCarrier = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			PlayerCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesPlayer[carrierX + carrierZ * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 1) * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 2) * 10].ship = 2;
@@ -289,7 +289,7 @@ public class Grid : MonoBehaviour
 		{
 			cruiserX = UnityEngine.Random.Range(0, 8);
 			cruiserZ = UnityEngine.Random.Range(0, 10);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f + 11f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f + 11f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesAI[cruiserX + cruiserZ * 10].ship = 1;
 			tilesAI[cruiserX + cruiserZ * 10 + 1].ship = 1;
 			tilesAI[cruiserX + cruiserZ * 10 + 2].ship = 1;
@@ -298,7 +298,7 @@ public class Grid : MonoBehaviour
 		{
 			cruiserX = UnityEngine.Random.Range(0, 10);
 			cruiserZ = UnityEngine.Random.Range(2, 10);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f + 11f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f + 11f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesAI[cruiserX + cruiserZ * 10].ship = 1;
 			tilesAI[cruiserX + (cruiserZ - 1) * 10].ship = 1;
 			tilesAI[cruiserX + (cruiserZ - 2) * 10].ship = 1;
@@ -336,7 +336,7 @@ public class Grid : MonoBehaviour
 		}
 		if (carrierDirection == 1)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesAI[carrierX + carrierZ * 10].ship = 2;
 			tilesAI[carrierX + carrierZ * 10 + 1].ship = 2;
 			tilesAI[carrierX + carrierZ * 10 + 2].ship = 2;
@@ -345,7 +345,7 @@ public class Grid : MonoBehaviour
 		}
 		else if (carrierDirection == 0)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f + 11f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesAI[carrierX + carrierZ * 10].ship = 2;
 			tilesAI[carrierX + (carrierZ + 1) * 10].ship = 2;
 			tilesAI[carrierX + (carrierZ + 2) * 10].ship = 2;

@@ -16,9 +16,9 @@ namespace UnityEngine
 		/// Clones the original's game object, each component a copy with its public fields, places
 		/// the clone in the running scene and returns the clone of what was passed.
 		/// </summary>
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			GameObject clone = new GameObject(source.name + "(Clone)");
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
@@ -37,7 +37,7 @@ namespace UnityEngine
 				}
 			}
 			Engine.Add(clone);
-			return result;
+			return (T)result;
 		}
 	}
 

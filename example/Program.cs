@@ -96,7 +96,7 @@ public static class Host
 		}
 		foreach (GameObject ship in Engine.objects.Where(o => o.name.StartsWith("Cruiser") || o.name.StartsWith("Carrier")))
 		{
-			bool enemy = ship == Grid.PlayerCruiser || ship == Grid.PlayerCarrier;
+			bool enemy = ship == Grid.EnemyCruiser || ship == Grid.EnemyCarrier;
 			Console.WriteLine((enemy ? "enemy " : "your ") + ship.name.Replace("(Clone)", "").ToLower() + " at " + ship.transform.position);
 		}
 		Console.WriteLine("explosions: " + Engine.objects.Count(o => o.name == "Explosion(Clone)"));

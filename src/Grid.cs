@@ -16,10 +16,10 @@ public class Grid : MonoBehaviour
 	public GameObject carrier;
 
 	[NonSerialized]
-	public static GameObject PlayerCruiser;
+	public static GameObject EnemyCruiser;
 
 	[NonSerialized]
-	public static GameObject PlayerCarrier;
+	public static GameObject EnemyCarrier;
 
 	[NonSerialized]
 	public static Tile[] tilesPlayer;
@@ -128,13 +128,13 @@ public class Grid : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Raises the player's ships from y = 500 back into view so the hidden placement is revealed at
+	/// Raises the enemy's ships from y = 500 back into view so the hidden placement is revealed at
 	/// game end.
 	/// </summary>
 	public virtual void FinishGame()
 	{
-		PlayerCruiser.transform.position = new Vector3(PlayerCruiser.transform.position.x, 0f, PlayerCruiser.transform.position.z);
-		PlayerCarrier.transform.position = new Vector3(PlayerCarrier.transform.position.x, 1f, PlayerCarrier.transform.position.z);
+		EnemyCruiser.transform.position = new Vector3(EnemyCruiser.transform.position.x, 0f, EnemyCruiser.transform.position.z);
+		EnemyCarrier.transform.position = new Vector3(EnemyCarrier.transform.position.x, 1f, EnemyCarrier.transform.position.z);
 		if (enemyships == 0)
 		{
 			state = "gameWon";
@@ -180,8 +180,8 @@ public class Grid : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places the player's ships: ship = 1 marks cruiser squares, 2 carrier squares. Direction 1
-	/// lays a ship along x, 0 along z.
+	/// Places the enemy's ships on the board the player bombs: ship = 1 marks cruiser squares, 2
+	/// carrier squares. Direction 1 lays a ship along x, 0 along z.
 	/// </summary>
 	public virtual void Deploy()
 	{
@@ -196,7 +196,7 @@ public class Grid : MonoBehaviour
 			// X stops at 7 so the three squares x..x+2 stay in one row (7 + 2 = 9).
 			cruiserX = UnityEngine.Random.Range(0, 8);
 			cruiserZ = UnityEngine.Random.Range(0, 10);
-			PlayerCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			EnemyCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.8f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f + 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesPlayer[cruiserX + cruiserZ * 10].ship = 1;
 			tilesPlayer[cruiserX + cruiserZ * 10 + 1].ship = 1;
 			tilesPlayer[cruiserX + cruiserZ * 10 + 2].ship = 1;
@@ -206,15 +206,15 @@ public class Grid : MonoBehaviour
 			cruiserX = UnityEngine.Random.Range(0, 10);
 			// Z starts at 2 because the cruiser extends toward z-1 and z-2.
 			cruiserZ = UnityEngine.Random.Range(2, 10);
-			PlayerCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
+			EnemyCruiser = UnityEngine.Object.Instantiate(cruiser, new Vector3(base.transform.position.x + cruiserX * 0.8f + 0.1f, base.transform.position.y, base.transform.position.z + cruiserZ * 0.8f), Quaternion.Euler(new Vector3(0f, 90 * cruiserDirection, 0f)));
 			tilesPlayer[cruiserX + cruiserZ * 10].ship = 1;
 			tilesPlayer[cruiserX + (cruiserZ - 1) * 10].ship = 1;
 			tilesPlayer[cruiserX + (cruiserZ - 2) * 10].ship = 1;
 		}
-		Vector3 cruiserPosition = PlayerCruiser.transform.position;
-		// Lifted to y = 500 to keep the player's ships out of view during play.
+		Vector3 cruiserPosition = EnemyCruiser.transform.position;
+		// Lifted to y = 500 to keep the enemy's ships out of view during play.
 		cruiserPosition.y = 500f;
-		PlayerCruiser.transform.position = cruiserPosition;
+		EnemyCruiser.transform.position = cruiserPosition;
 		// Retries random carrier positions until none of its five squares is already a cruiser
 		// square.
 		Boolean overlap = true;
@@ -252,7 +252,7 @@ public class Grid : MonoBehaviour
 		}
 		if (carrierDirection == 1)
 		{
-			PlayerCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			EnemyCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 2.1f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 1.1f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesPlayer[carrierX + carrierZ * 10].ship = 2;
 			tilesPlayer[carrierX + carrierZ * 10 + 1].ship = 2;
 			tilesPlayer[carrierX + carrierZ * 10 + 2].ship = 2;
@@ -261,21 +261,21 @@ public class Grid : MonoBehaviour
 		}
 		else if (carrierDirection == 0)
 		{
-			PlayerCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
+			EnemyCarrier = UnityEngine.Object.Instantiate(carrier, new Vector3(base.transform.position.x + carrierX * 0.75f + 0.7f, base.transform.position.y + 1f, base.transform.position.z + carrierZ * 0.75f + 2.5f), Quaternion.Euler(new Vector3(0f, 90 * carrierDirection, 0f)));
 			tilesPlayer[carrierX + carrierZ * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 1) * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 2) * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 3) * 10].ship = 2;
 			tilesPlayer[carrierX + (carrierZ + 4) * 10].ship = 2;
 		}
-		Vector3 carrierPosition = PlayerCarrier.transform.position;
+		Vector3 carrierPosition = EnemyCarrier.transform.position;
 		carrierPosition.y = 500f;
-		PlayerCarrier.transform.position = carrierPosition;
+		EnemyCarrier.transform.position = carrierPosition;
 	}
 
 	/// <summary>
-	/// Same placement as Deploy but on the AI board. These models are shifted toward the AI board
-	/// and not lifted, so their visibility depends on the scene.
+	/// Same placement as Deploy but of the player's own ships, on the AI board. These models are
+	/// shifted toward the AI board and not lifted, so they stay in view.
 	/// </summary>
 	public virtual void Deploy2()
 	{

@@ -54,8 +54,8 @@ public class Tile : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called for both boards; AI tiles belong to the computer's side in this code, so hits there
-	/// damage the player's counters.
+	/// Called for both boards; AI tiles are the player's fleet, which the computer bombs, so hits
+	/// there damage the player's counters.
 	/// </summary>
 	public virtual void Bomb()
 	{

@@ -58,11 +58,11 @@ public class JobTests
 			Assert.Equal(3, ShipSquares(board, 1).Length);
 			Assert.Equal(5, ShipSquares(board, 2).Length);
 		}
-		Assert.Equal(500f, Grid.PlayerCruiser.transform.position.y);
-		Assert.Equal(500f, Grid.PlayerCarrier.transform.position.y);
+		Assert.Equal(500f, Grid.EnemyCruiser.transform.position.y);
+		Assert.Equal(500f, Grid.EnemyCarrier.transform.position.y);
 		// Your carrier stands off its board's first square as the enemy's does off theirs.
 		int[] yours = ShipSquares(Grid.tilesAI, 2);
-		GameObject yourCarrier = Engine.objects.Single(o => o.name == "Carrier(Clone)" && o != Grid.PlayerCarrier);
+		GameObject yourCarrier = Engine.objects.Single(o => o.name == "Carrier(Clone)" && o != Grid.EnemyCarrier);
 		Assert.Equal(Grid.tilesAI[0].transform.position.x + yours[0] % 10 * 0.75f + (yours[1] - yours[0] == 1 ? 2.1f : 0.7f), yourCarrier.transform.position.x, 3);
 		Assert.Equal(new[] { "Eenemy ships left: 2", "Friendly ships left: 2" }, Engine.drawn);
 	}
@@ -134,13 +134,13 @@ public class JobTests
 		// The winning bomb gets no reply.
 		Assert.Equal(computerShots, Grid.tilesAI.Count(tile => tile.state != "idle"));
 		Assert.Equal(new[] { "Congratulations, Commander \nYou've defended the free world!", "[Restart]" }, Engine.drawn);
-		Assert.Equal(0f, Grid.PlayerCruiser.transform.position.y);
-		Assert.Equal(1f, Grid.PlayerCarrier.transform.position.y);
+		Assert.Equal(0f, Grid.EnemyCruiser.transform.position.y);
+		Assert.Equal(1f, Grid.EnemyCarrier.transform.position.y);
 		Tile[] oldBoard = Grid.tilesPlayer;
 		Host.Play("Restart");
 		Assert.DoesNotContain(oldBoard[0].gameObject, Engine.objects);
 		Assert.All(Grid.tilesPlayer.Concat(Grid.tilesAI), tile => Assert.Equal("idle", tile.state));
-		Assert.Equal(500f, Grid.PlayerCruiser.transform.position.y);
+		Assert.Equal(500f, Grid.EnemyCruiser.transform.position.y);
 		Assert.Equal(new[] { "Eenemy ships left: 2", "Friendly ships left: 2" }, Engine.drawn);
 	}
 }

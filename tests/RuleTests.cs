@@ -52,7 +52,7 @@ public class RuleTests
 		Engine.Frame();
 		Assert.Equal("gameOver", Grid.state);
 		Assert.Equal(new[] { "You lost \n Game Over", "[Restart]" }, Engine.drawn);
-		Assert.Equal(0f, Grid.PlayerCruiser.transform.position.y);
+		Assert.Equal(0f, Grid.EnemyCruiser.transform.position.y);
 	}
 
 	[Fact]
@@ -62,11 +62,11 @@ public class RuleTests
 		Grid.enemyships = 0;
 		Engine.Frame();
 		Assert.Equal("gameWon", Grid.state);
-		Grid.PlayerCruiser.transform.position = new Vector3(0f, 500f, 0f);
+		Grid.EnemyCruiser.transform.position = new Vector3(0f, 500f, 0f);
 		Grid.friendlyships = 0;
 		Engine.Frame();
 		Assert.Equal("gameWon", Grid.state);
-		Assert.Equal(500f, Grid.PlayerCruiser.transform.position.y);
+		Assert.Equal(500f, Grid.EnemyCruiser.transform.position.y);
 	}
 
 	[Fact]

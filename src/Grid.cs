@@ -28,7 +28,7 @@ public class Grid : MonoBehaviour
 	public static Tile[] tilesAI;
 
 	/// <summary>
-	/// Not updated by the code shown here.
+	/// Never updated or read.
 	/// </summary>
 	[NonSerialized]
 	public static int tilesUncovered;

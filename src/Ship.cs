@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Attaches to nothing in the shown logic; ship state lives in Tile.ship.
+/// Has no behaviour; ship state lives in Tile.ship.
 /// </summary>
 [Serializable]
 public class Ship : MonoBehaviour

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on: placement, hit counting on both sides, the end check, the
+/// The rules that play rests on: placement, hit counting on both sides, the end check, the
 /// computer's choice and when a square ignores the mouse.
 /// </summary>
 public class RuleTests
@@ -21,7 +21,7 @@ public class RuleTests
 				foreach (int ship in new[] { 1, 2 })
 				{
 					// Fewer squares than the ship's length would mean the other ship overlaps it.
-					int[] squares = JobTests.ShipSquares(board, ship);
+					int[] squares = GameplayTests.ShipSquares(board, ship);
 					Assert.Equal(ship == 1 ? 3 : 5, squares.Length);
 					int stride = squares[1] - squares[0];
 					Assert.True(stride == 10 || stride == 1 && squares.All(square => square / 10 == squares[0] / 10));
@@ -34,13 +34,13 @@ public class RuleTests
 	[Fact]
 	public void HitsOnYourFleetSinkItShipByShipAndLoseTheGame()
 	{
-		JobTests.NewGame();
-		foreach (int square in JobTests.ShipSquares(Grid.tilesAI, 1))
+		GameplayTests.NewGame();
+		foreach (int square in GameplayTests.ShipSquares(Grid.tilesAI, 1))
 		{
 			Grid.tilesAI[square].Bomb();
 		}
 		Assert.Equal(1, Grid.friendlyships);
-		int[] carrier = JobTests.ShipSquares(Grid.tilesAI, 2);
+		int[] carrier = GameplayTests.ShipSquares(Grid.tilesAI, 2);
 		foreach (int square in carrier.Skip(1))
 		{
 			Grid.tilesAI[square].Bomb();
@@ -58,7 +58,7 @@ public class RuleTests
 	[Fact]
 	public void EndCheckFinishesTheGameOnce()
 	{
-		JobTests.NewGame();
+		GameplayTests.NewGame();
 		Grid.enemyships = 0;
 		Engine.Frame();
 		Assert.Equal("gameWon", Grid.state);
@@ -72,7 +72,7 @@ public class RuleTests
 	[Fact]
 	public void ComputerBombsOnlyAnIdleSquare()
 	{
-		JobTests.NewGame();
+		GameplayTests.NewGame();
 		foreach (Tile tile in Grid.tilesAI.Skip(1))
 		{
 			tile.state = "uncovered";
@@ -85,21 +85,21 @@ public class RuleTests
 	[Fact]
 	public void SquaresIgnoreTheMouseOnYourFleetOnceBombedAndAfterTheEnd()
 	{
-		JobTests.NewGame();
+		GameplayTests.NewGame();
 		Tile own = Grid.tilesAI[0];
 		Engine.MoveMouse(own.gameObject);
 		Engine.PressLeftButton();
 		Engine.Frame();
 		Assert.Equal("idle", own.state);
 		Assert.Same(own.materialIdle, own.renderer.material);
-		JobTests.BombSquare(7);
+		GameplayTests.BombSquare(7);
 		Tile bombed = Grid.tilesPlayer[7];
 		Material shown = bombed.renderer.material;
 		Host.Play("over 8");
 		Host.Play("over 7");
 		Assert.Same(shown, bombed.renderer.material);
 		Grid.state = "gameWon";
-		JobTests.BombSquare(9);
+		GameplayTests.BombSquare(9);
 		Tile late = Grid.tilesPlayer[9];
 		Assert.Equal("idle", late.state);
 		Assert.Same(late.materialIdle, late.renderer.material);

@@ -5,9 +5,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, played through the example's scenes and the stand-in's frame loop.
+/// One test for each thing the game does, played through the example's scenes and the stand-in's
+/// frame loop.
 /// </summary>
-public class JobTests
+public class GameplayTests
 {
 	internal static void NewGame()
 	{
